@@ -166,6 +166,7 @@ public class MinionPool : MonoBehaviour
             child.parent = null;
             MakeMinionFollow(child);
         }
+        minion.children.Clear();
 
         // Released minions hunt on their own again.
         minion.GetComponent<Targeting>().enabled = true;
