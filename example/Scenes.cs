@@ -36,8 +36,7 @@ public static class Scenes
         var player = new GameObject("Player") { tag = "Targetable" };
         player.AddComponent<Faction>().factionName = "Player";
         Health(player, 10, 10);
-        player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
-        player.GetComponent<CharacterController>().size = new Vector3(1, 2, 1);
+        Box<CharacterController>(player, new Vector3(0, 1, 0), new Vector3(1, 2, 1));
         player.AddComponent<DirectPlayerMovement>().speed = 5;
         var animator = player.AddComponent<Animator>();
         animator.AddClip("Throw", 0.5f);
@@ -54,10 +53,8 @@ public static class Scenes
         throwMinion.throwIndicatorPrefab = GameObject.Prefab("ThrowIndicator").transform;
         player.AddComponent<CallMinionsBack>().callBackRadius = 10;
         var death = player.AddComponent<PlayerDeath>();
-        var capture = player.AddComponent<BoxCollider>();
-        capture.isTrigger = true;
-        capture.center = new Vector3(0, 1, 0);
-        capture.size = new Vector3(1.5f, 2, 1.5f);
+        // Walking over a downed human captures it.
+        Box<BoxCollider>(player, new Vector3(0, 1, 0), new Vector3(1.5f, 2, 1.5f)).isTrigger = true;
 
         var camera = MainCamera();
         camera.AddComponent<PlayerCamera>().target = player.transform;
@@ -88,9 +85,7 @@ public static class Scenes
     static void Ground()
     {
         var ground = new GameObject("Ground") { layer = LayerMask.NameToLayer("Ground") };
-        var box = ground.AddComponent<BoxCollider>();
-        box.center = new Vector3(0, -0.5f, 0);
-        box.size = new Vector3(200, 1, 200);
+        Box<BoxCollider>(ground, new Vector3(0, -0.5f, 0), new Vector3(200, 1, 200));
     }
 
     // Above and behind the player, looking down.
@@ -101,6 +96,14 @@ public static class Scenes
         camera.AddComponent<Camera>();
         camera.AddComponent<BackToTitle>();
         return camera;
+    }
+
+    static T Box<T>(GameObject gameObject, Vector3 center, Vector3 size) where T : Collider, new()
+    {
+        var box = gameObject.AddComponent<T>();
+        box.center = center;
+        box.size = size;
+        return box;
     }
 
     static GameObject Child(GameObject parent, string name, Vector3 offset)
@@ -163,9 +166,7 @@ public static class Scenes
         human.AddComponent<RecoverFromThrow>();
         human.AddComponent<NavMeshAgent>().speed = 3;
         human.AddComponent<Rigidbody>().isKinematic = true;
-        var box = human.AddComponent<BoxCollider>();
-        box.center = new Vector3(0, 1, 0);
-        box.size = new Vector3(0.8f, 2, 0.8f);
+        Box<BoxCollider>(human, new Vector3(0, 1, 0), new Vector3(0.8f, 2, 0.8f));
         return human;
     }
 }

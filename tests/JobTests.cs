@@ -10,6 +10,12 @@ public class JobTests
 {
     public JobTests()
     {
+        Title();
+    }
+
+    // The title, after a frame with nothing held.
+    internal static void Title()
+    {
         Scenes.Register();
         SceneManager.LoadScene(0);
         Runner.Run("1");

@@ -7,7 +7,7 @@ public class RuleTests
 {
     public RuleTests()
     {
-        new JobTests();
+        Title();
         Run("1, Mouse0", "1");
     }
 

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: box colliders, a falling rigidbody, overlaps and ray casts, with no
 // real physics.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.SceneManagement;
 
@@ -142,11 +141,9 @@ namespace UnityEngine
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-        static IEnumerable<Collider> Colliders() => SceneManager.ActiveObjects().SelectMany(o => o.GetComponents<Collider>());
-
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
-            return Colliders().Where(c => c.Touches(position, radius)).ToArray();
+            return SceneManager.Active<Collider>().Where(c => c.Touches(position, radius)).ToArray();
         }
 
         // The nearest box within maxDistance on a layer of the mask.
@@ -154,9 +151,9 @@ namespace UnityEngine
         {
             hitInfo = default;
             var nearest = float.MaxValue;
-            foreach (var collider in Colliders())
+            foreach (var collider in SceneManager.Active<Collider>())
             {
-                if ((layerMask & 1 << collider.gameObject.layer) != 0 && collider.Hit(ray, out var distance) && distance <= maxDistance && distance < nearest)
+                if ((layerMask & (1 << collider.gameObject.layer)) != 0 && collider.Hit(ray, out var distance) && distance <= maxDistance && distance < nearest)
                 {
                     nearest = distance;
                     hitInfo.point = ray.origin + ray.direction * distance;

@@ -22,6 +22,8 @@ namespace UnityEngine.SceneManagement
 
         public static List<GameObject> ActiveObjects() => objects.Where(o => o.activeInHierarchy).ToList();
 
+        internal static List<T> Active<T>() where T : Component => ActiveObjects().SelectMany(o => o.GetComponents<T>()).ToList();
+
         // Within a frame the scene is replaced when the frame ends; outside one at once.
         public static void LoadScene(int sceneBuildIndex)
         {
@@ -51,7 +53,7 @@ namespace UnityEngine.SceneManagement
         {
             inFrame = true;
             Time.time += Time.deltaTime;
-            var scripts = ActiveObjects().SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
+            var scripts = Active<MonoBehaviour>();
             foreach (var script in scripts.Where(s => s.enabled && !s.started))
             {
                 script.started = true;
@@ -61,13 +63,10 @@ namespace UnityEngine.SceneManagement
             {
                 Send(script, "Update");
             }
-            foreach (var o in ActiveObjects())
-            {
-                o.GetComponent<NavMeshAgent>()?.Move();
-                o.GetComponent<Rigidbody>()?.Move();
-            }
+            Active<NavMeshAgent>().ForEach(agent => agent.Move());
+            Active<Rigidbody>().ForEach(body => body.Move());
             SendOverlaps();
-            foreach (var animator in ActiveObjects().SelectMany(o => o.GetComponents<Animator>()))
+            foreach (var animator in Active<Animator>())
             {
                 animator.Step();
             }
@@ -97,7 +96,7 @@ namespace UnityEngine.SceneManagement
         // OnCollisionEnter, on both objects.
         static void SendOverlaps()
         {
-            var colliders = ActiveObjects().SelectMany(o => o.GetComponents<Collider>()).ToList();
+            var colliders = Active<Collider>();
             var now = new HashSet<(Collider, Collider)>();
             for (var i = 0; i < colliders.Count; i++)
             {
