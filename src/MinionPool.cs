@@ -94,6 +94,12 @@ public class MinionPool : MonoBehaviour
             // dont add dead minions
             return;
         }
+        // One already in the pool, such as a thrown one that landed, is placed again rather than
+        // listed twice.
+        if (minions.Contains(minion))
+        {
+            ReleaseMinion(minion);
+        }
         minion.parent = null;
 
         MakeMinionFollow(minion);
@@ -148,14 +154,15 @@ public class MinionPool : MonoBehaviour
 
     public void ReleaseMinion(Minion minion)
     {
-        minions.Remove(minion);
+        bool inPool = minions.Remove(minion);
 
-        // A minion with no parent was a direct follower, so its slot is freed.
+        // A minion in the pool with no parent was a direct follower, so its slot is freed; a thrown
+        // one freed its slot when it was thrown.
         if (minion.parent)
         {
             minion.parent.RemoveChild(minion);
         }
-        else
+        else if (inPool)
         {
             --directChildren;
         }

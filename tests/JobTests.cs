@@ -185,6 +185,14 @@ public class JobTests
         Assert.All(dead, m => Assert.DoesNotContain(m, pool.minions));
         Assert.All(dead, m => Assert.Equal(0.2f, m.transform.position.y, 3));
         Assert.All(pool.minions, m => Assert.DoesNotContain(m.GetComponent<FollowTarget>().target.GetComponent<Minion>(), dead));
+
+        // A thrown minion that dies among the hostiles had already freed its slot.
+        Title();
+        CaptureAll();
+        Run("5, mouse=0 12, Throw Minion", "1", "460");
+        pool = Get<MinionPool>("Player");
+        Assert.True(Get<Minion>("Human3").dead);
+        Assert.Equal(pool.minions.Count(m => !m.parent), pool.directChildren);
     }
 
     [Fact]
