@@ -29,7 +29,7 @@ public class Targeting : MonoBehaviour
             Faction targetFaction = currentTarget.GetComponent<Faction>();
 
             // drop targets that are no longer enemies
-            if (!faction.IsEnemy(targetFaction.factionName))
+            if (faction && targetFaction && !faction.IsEnemy(targetFaction.factionName))
             {
                 currentTarget = null;
                 follow.target = null;

@@ -77,9 +77,9 @@ public class ThrowMinion : MonoBehaviour
                 pool.ReleaseMinion(closestMinion);
                 closestMinion.GetComponent<NavMeshAgent>().enabled = false;
                 var minionRigidbody = closestMinion.GetComponent<Rigidbody>();
-                Vector3 worldCenter = minionRigidbody.worldCenterOfMass;
 
                 closestMinion.transform.position = transform.position + transform.rotation * throwOffset;
+                Vector3 worldCenter = minionRigidbody.worldCenterOfMass;
                 // Non-kinematic hands it to physics; GetClosestMinion skips it until it lands.
                 minionRigidbody.isKinematic = false;
 

@@ -41,6 +41,25 @@ public class RuleTests
         Assert.Equal(Get<Minion>("Human2"), pool.GetClosestMinion());
         pool.maxCloseDistance = (At("Human2") - At("Player")).magnitude;
         Assert.Null(pool.GetClosestMinion());
+        // Once it lands with no enemy near, it is in the pool once.
+        Run("60");
+        Assert.Equal(2, pool.minions.Count);
+        Assert.Equal(2, pool.directChildren);
+    }
+
+    [Fact]
+    public void ATargetWithNoFactionIsTakenAndDroppedOnceDead()
+    {
+        var post = new GameObject("Post") { tag = "Targetable" };
+        post.transform.position = At("Hostile1") + Vector3.right * 2;
+        post.AddComponent<BoxCollider>();
+        var health = post.AddComponent<Health>();
+        health.health = health.maxHealth = 1;
+        Run("1");
+        Assert.Equal(post.transform, Get<Targeting>("Hostile1").currentTarget);
+        health.health = 0;
+        Run("1");
+        Assert.Null(Get<Targeting>("Hostile1").currentTarget);
     }
 
     [Fact]
