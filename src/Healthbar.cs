@@ -58,8 +58,8 @@ public class Healthbar : MonoBehaviour
             bgBaseScale = bg.localScale.x;
         }
 
-        bg.transform.position = transform.position + Vector3.up * 3;
-        fg.transform.position = transform.position + Vector3.up * 3;
+        bg.position = transform.position + Vector3.up * 3;
+        fg.position = transform.position + Vector3.up * 3;
 
         // Background spans maxHealth units: for maxHealth 5, bgBase plus 4 fg units wide.
         bg.localScale = new Vector3(bgBaseScale + fgBaseScale * (health.maxHealth - 1), bg.localScale.y, bg.localScale.z);
