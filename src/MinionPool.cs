@@ -88,7 +88,6 @@ public class MinionPool : MonoBehaviour
 
     public void CaptureMinion(Minion minion)
     {
-        // Dead minions are skipped so they are not counted among followers.
         if (minion.GetComponent<Health>().IsDead())
         {
             // dont add dead minions
